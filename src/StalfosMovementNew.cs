@@ -33,9 +33,9 @@ public class StalfosMovementNew : Movement
     void Update()
     {
         if(!snapping) {
-            // BoxCastAll with no distance reaches indefinitely, so a non-ignored collider anywhere
-            // along that line counts as a wall.
-            RaycastHit[][] directioncast = {Physics.BoxCastAll(transform.position, GetComponent<BoxCollider>().size/2, directions_vec[0]), Physics.BoxCastAll(transform.position, GetComponent<BoxCollider>().size/2, directions_vec[1]), Physics.BoxCastAll(transform.position, GetComponent<BoxCollider>().size/2, directions_vec[2]), Physics.BoxCastAll(transform.position, GetComponent<BoxCollider>().size/2, directions_vec[3])};
+            // Each cast reaches one step, so a non-ignored collider within the next unit counts as
+            // a wall.
+            RaycastHit[][] directioncast = {Physics.BoxCastAll(transform.position, GetComponent<BoxCollider>().size/2, directions_vec[0], Quaternion.identity, 1), Physics.BoxCastAll(transform.position, GetComponent<BoxCollider>().size/2, directions_vec[1], Quaternion.identity, 1), Physics.BoxCastAll(transform.position, GetComponent<BoxCollider>().size/2, directions_vec[2], Quaternion.identity, 1), Physics.BoxCastAll(transform.position, GetComponent<BoxCollider>().size/2, directions_vec[3], Quaternion.identity, 1)};
             // It turns with a 1 in 4 chance per step, or whenever its current way is blocked. If
             // all four directions are blocked, the loop below never ends.
             if (UnityEngine.Random.Range(0, 4) == 0 || WallHit(directioncast[(int)current_direction])) {
