@@ -13,6 +13,7 @@ public class PlayerJobTests : SceneTest
         GameObject door = Program.Box("LockedRightDoor", "LockedRightDoor", 4, 0);
         Run(1.5f, 1);
         Assert.Equal(player.GetComponent<DoorOpener>().openedRightDoor, door.GetComponent<SpriteRenderer>().sprite);
+        Assert.Null(GameObject.FindGameObjectWithTag("Key"));
         Assert.Equal(0, player.GetComponent<Inventory>().GetKeys());
         Assert.Equal("Wall", door.tag);
         Assert.True(door.GetComponent<BoxCollider>().isTrigger);
