@@ -17,6 +17,7 @@ public class PlayerJobTests : SceneTest
         Assert.Equal(0, player.GetComponent<Inventory>().GetKeys());
         Assert.Equal("Wall", door.tag);
         Assert.True(door.GetComponent<BoxCollider>().isTrigger);
+        Assert.Equal(1, player.GetComponent<Animator>().GetFloat("horizontal_input"));
     }
 
     [Fact]

@@ -72,8 +72,7 @@ public class RoomJobTests : SceneTest
         Run(.5f, -1);
         Assert.Equal(new Vector3(-5, 2, 0), block.transform.position);
 
-        Vector3 at = player.transform.position;
-        Program.Box("SpecialDoor", "SpecialDoor", at.x, at.y, true);
+        Enter(player, "SpecialDoor");
         Run(.1f);
         Assert.Equal(new Vector3(-16, 0, -10), Camera.main.transform.position);
         Assert.False(rooms.DisplaySpeech.enabled);
