@@ -10,10 +10,10 @@ public static class Program
     public static void Main()
     {
         GameObject player = Player(-2, -2);
-        Box("Wall", "Wall", 0, 5).GetComponent<BoxCollider>().size = new Vector3(16, 1, 1);
-        Box("Wall", "Wall", 0, -5).GetComponent<BoxCollider>().size = new Vector3(16, 1, 1);
-        Box("Wall", "Wall", -7.5f, 0).GetComponent<BoxCollider>().size = new Vector3(1, 11, 1);
-        Box("Wall", "Wall", 7.5f, 0).GetComponent<BoxCollider>().size = new Vector3(1, 11, 1);
+        Wall(0, 5, 16, 1);
+        Wall(0, -5, 16, 1);
+        Wall(-7.5f, 0, 1, 11);
+        Wall(7.5f, 0, 1, 11);
         Box("UpDoor", "UpDoor", 0, 4.5f, true);
         Box("OldManDoor", "LeftDoor", -7, -2, true);
         Box("Key", "Key", 0, -2, true);
@@ -141,6 +141,13 @@ public static class Program
         box.AddComponent<SpriteRenderer>().sprite = new Sprite { name = name };
         box.AddComponent<BoxCollider>().isTrigger = trigger;
         return box;
+    }
+
+    public static GameObject Wall(float x, float y, float width, float height)
+    {
+        GameObject wall = Box("Wall", "Wall", x, y);
+        wall.GetComponent<BoxCollider>().size = new Vector3(width, height, 1);
+        return wall;
     }
 
     private static string Show(Vector3 position)

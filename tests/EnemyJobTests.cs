@@ -7,10 +7,10 @@ public class EnemyJobTests : SceneTest
     // A room walled on all four sides, nine units square inside.
     static void Room()
     {
-        Wall(0, 5, 11, 1);
-        Wall(0, -5, 11, 1);
-        Wall(5, 0, 1, 11);
-        Wall(-5, 0, 1, 11);
+        Program.Wall(0, 5, 11, 1);
+        Program.Wall(0, -5, 11, 1);
+        Program.Wall(5, 0, 1, 11);
+        Program.Wall(-5, 0, 1, 11);
     }
 
     static GameObject Ram(float x, float y)
@@ -42,7 +42,7 @@ public class EnemyJobTests : SceneTest
     {
         Room();
         Program.Player(3, 0);
-        GameObject wall = Wall(0, 0, 1, 1);
+        GameObject wall = Program.Wall(0, 0, 1, 1);
         GameObject ram = Ram(-4, 0);
         Run(1);
         Assert.Equal(new Vector3(-4, 0, 0), ram.transform.position);
@@ -75,9 +75,9 @@ public class EnemyJobTests : SceneTest
     public void StalfosTurnsOnlyWhereItsRaysFindItOpen()
     {
         Random.InitState(1);
-        Wall(1, 0, 1, 1);
-        Wall(-1, 0, 1, 1);
-        Wall(0, -1, 1, 1);
+        Program.Wall(1, 0, 1, 1);
+        Program.Wall(-1, 0, 1, 1);
+        Program.Wall(0, -1, 1, 1);
         GameObject stalfos = Program.Box("Stalfos", "Enemy", 0, 0);
         stalfos.AddComponent<Rigidbody>().isKinematic = true;
         StalfosMovement movement = stalfos.AddComponent<StalfosMovement>();
@@ -117,10 +117,10 @@ public class EnemyJobTests : SceneTest
     public void StalfosNewIsBlockedByWallsNotByIgnoredTags()
     {
         Random.InitState(2);
-        Wall(2, 1, 8, 1);
-        Wall(2, -1, 8, 1);
-        Wall(-1, 0, 1, 1);
-        Wall(5, 0, 1, 1);
+        Program.Wall(2, 1, 8, 1);
+        Program.Wall(2, -1, 8, 1);
+        Program.Wall(-1, 0, 1, 1);
+        Program.Wall(5, 0, 1, 1);
         Program.Box("Key", "Key", 1, 0, true);
         Program.Box("Player", "Player", 2, 0);
         GameObject stalfos = Program.Box("Stalfos", "Enemy", 0, 0);

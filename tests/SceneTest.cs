@@ -22,11 +22,4 @@ public abstract class SceneTest
             Engine.Step(1f / 60);
         }
     }
-
-    protected static GameObject Wall(float x, float y, float width, float height)
-    {
-        GameObject wall = Program.Box("Wall", "Wall", x, y);
-        wall.GetComponent<BoxCollider>().size = new Vector3(width, height, 1);
-        return wall;
-    }
 }

@@ -89,10 +89,12 @@ namespace UnityEngine
 
         internal static List<T> Live<T>() => objects.Where(g => g.active).SelectMany(g => g.components.OfType<T>()).ToList();
 
+        internal static List<BoxCollider> Boxes() => Live<BoxCollider>().Where(b => b.enabled).ToList();
+
         // Pairs of boxes that overlap, at least one of them with a Rigidbody, get enter and exit messages.
         static void Contacts()
         {
-            List<BoxCollider> boxes = Live<BoxCollider>().Where(b => b.enabled).ToList();
+            List<BoxCollider> boxes = Boxes();
             var now = new Dictionary<(BoxCollider, BoxCollider), bool>();
             for (int i = 0; i < boxes.Count; i++)
             {

@@ -39,7 +39,7 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit();
             float nearest = maxDistance;
-            foreach (BoxCollider box in Engine.Live<BoxCollider>().Where(b => b.enabled))
+            foreach (BoxCollider box in Engine.Boxes())
             {
                 if (Sweep(origin, Vector3.zero, direction.normalized, box, out float enter, out _) && enter >= 0 && enter <= nearest)
                 {
@@ -52,8 +52,7 @@ namespace UnityEngine
 
         public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation = default, float maxDistance = float.PositiveInfinity)
         {
-            return Engine.Live<BoxCollider>().Where(b => b.enabled
-                && Sweep(center, halfExtents, direction.normalized, b, out float enter, out float exit)
+            return Engine.Boxes().Where(b => Sweep(center, halfExtents, direction.normalized, b, out float enter, out float exit)
                 && Math.Min(exit, maxDistance) - Math.Max(enter, 0) > Slack)
                 .Select(b => new RaycastHit { transform = b.transform }).ToArray();
         }
