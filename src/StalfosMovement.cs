@@ -83,12 +83,12 @@ public class StalfosMovement : Movement
         {
             RaycastHit hit;
             // Any collider counts as blocking, including the player or other enemies.
-            if (Physics.Raycast(transform.position, transform.TransformDirection(new Vector3(1, 0, 0)), out hit, .6f))
+            if (Physics.Raycast(transform.position, new Vector3(1, 0, 0), out hit, .6f))
             {
                 opendirection[0] = true;
             }
             RaycastHit hit1;
-            if (Physics.Raycast(transform.position, transform.TransformDirection(new Vector3(-1, 0, 0)), out hit1, .6f))
+            if (Physics.Raycast(transform.position, new Vector3(-1, 0, 0), out hit1, .6f))
             {
                 opendirection[1] = true;
             }
@@ -103,8 +103,8 @@ public class StalfosMovement : Movement
                 opendirection[3] = true;
             }
             int num = UnityEngine.Random.Range(0, 4);
-            // If all four rays hit, this loop never ends, so at least one side must be clear.
-            while (opendirection[num])
+            // If all four rays hit, no side is clear, so the first side drawn is taken.
+            while (opendirection[num] && opendirection.Contains(false))
             {
                 num = UnityEngine.Random.Range(0, 4);
             }

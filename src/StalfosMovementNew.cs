@@ -37,15 +37,15 @@ public class StalfosMovementNew : Movement
             // a wall.
             RaycastHit[][] directioncast = {Physics.BoxCastAll(transform.position, GetComponent<BoxCollider>().size/2, directions_vec[0], Quaternion.identity, 1), Physics.BoxCastAll(transform.position, GetComponent<BoxCollider>().size/2, directions_vec[1], Quaternion.identity, 1), Physics.BoxCastAll(transform.position, GetComponent<BoxCollider>().size/2, directions_vec[2], Quaternion.identity, 1), Physics.BoxCastAll(transform.position, GetComponent<BoxCollider>().size/2, directions_vec[3], Quaternion.identity, 1)};
             // It turns with a 1 in 4 chance per step, or whenever its current way is blocked. If
-            // all four directions are blocked, the loop below never ends.
+            // all four directions are blocked, it stays where it is and looks again next step.
             if (UnityEngine.Random.Range(0, 4) == 0 || WallHit(directioncast[(int)current_direction])) {
                 int num = UnityEngine.Random.Range(0, 4);
-                while(WallHit(directioncast[num])) {
+                while(WallHit(directioncast[num]) && !directioncast.All(WallHit)) {
                     num = UnityEngine.Random.Range(0, 4);
                 }
                 // Each step moves exactly one unit, and a new target is set only after the last
                 // one is reached.
-                buffered_pos = transform.position + directions_vec[num];
+                buffered_pos = WallHit(directioncast[num]) ? transform.position : transform.position + directions_vec[num];
                 current_direction = (Directions)num;
                 snapping = true;
             }

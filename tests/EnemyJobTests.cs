@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -76,14 +77,21 @@ public class EnemyJobTests : SceneTest
     {
         Random.InitState(1);
         Program.Wall(1, 0, 1, 1);
-        Program.Wall(-1, 0, 1, 1);
         Program.Wall(0, -1, 1, 1);
         GameObject stalfos = Program.Box("Stalfos", "Enemy", 0, 0);
         stalfos.AddComponent<Rigidbody>().isKinematic = true;
         StalfosMovement movement = stalfos.AddComponent<StalfosMovement>();
-        Run(5);
-        Assert.Equal(Movement.Directions.Up, movement.direction);
-        Assert.Equal(new Vector3(0, 4, 0), stalfos.GetComponent<Rigidbody>().velocity);
+        Run(1);
+        HashSet<Movement.Directions> picked = new HashSet<Movement.Directions>();
+        for (int frame = 0; frame < 600; frame++)
+        {
+            Engine.Step(1f / 60);
+            picked.Add(movement.direction);
+        }
+        Assert.Equal(new HashSet<Movement.Directions> { Movement.Directions.Up, Movement.Directions.Left }, picked);
+        Program.Wall(-1, 0, 1, 1);
+        Program.Wall(0, 1, 1, 1);
+        Assert.True(Task.Run(() => Run(5)).Wait(5000));
     }
 
     [Fact]
@@ -135,5 +143,15 @@ public class EnemyJobTests : SceneTest
             farthest = System.Math.Max(farthest, stalfos.transform.position.x);
         }
         Assert.True(farthest >= 3);
+        Engine.Clear();
+        Program.Wall(0, 1, 3, 1);
+        Program.Wall(0, -1, 3, 1);
+        Program.Wall(-1, 0, 1, 1);
+        Program.Wall(1, 0, 1, 1);
+        stalfos = Program.Box("Stalfos", "Enemy", 0, 0);
+        stalfos.AddComponent<Rigidbody>();
+        stalfos.AddComponent<StalfosMovementNew>();
+        Assert.True(Task.Run(() => Run(1)).Wait(5000));
+        Assert.Equal(Vector3.zero, stalfos.transform.position);
     }
 }
