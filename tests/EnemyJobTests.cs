@@ -89,6 +89,7 @@ public class EnemyJobTests : SceneTest
             picked.Add(movement.direction);
         }
         Assert.Equal(new HashSet<Movement.Directions> { Movement.Directions.Up, Movement.Directions.Left }, picked);
+        Assert.Equal(new Vector3(0, 4, 0), stalfos.GetComponent<Rigidbody>().velocity);
         Program.Wall(-1, 0, 1, 1);
         Program.Wall(0, 1, 1, 1);
         Assert.True(Task.Run(() => Run(5)).Wait(5000));
