@@ -14,19 +14,18 @@ public class StalfosMovement : Movement
     private Rigidbody rb;
     private Vector3 buffered_pos;
     private bool snapping;
-    private List<bool> opendirection = new List<bool>();
+    private List<bool> blocked_directions = new List<bool>();
     private Vector2 current_direction;
     float vertical_input;
     bool wall;
 
     void Start()
     {
-        // The slots are right, left, up and down. true means a ray hit something within 0.6 units
-        // that way.
-        opendirection.Add(false);
-        opendirection.Add(false);
-        opendirection.Add(false);
-        opendirection.Add(false);
+        // The slots are right, left, up and down. A ray hit within 0.6 units blocks that way.
+        blocked_directions.Add(false);
+        blocked_directions.Add(false);
+        blocked_directions.Add(false);
+        blocked_directions.Add(false);
         rb = GetComponent<Rigidbody>();
         buffered_pos = transform.position;
         prev_pos = transform.position;
@@ -39,7 +38,6 @@ public class StalfosMovement : Movement
     // Update is called once per frame
     void Update()
     {
-        Vector3 movement = new Vector3(horizontal_input, vertical_input, 0);
         Vector2 direction = GetInput();
 
         // Any change of direction stops the body first. A perpendicular turn snaps to the grid,
@@ -85,26 +83,26 @@ public class StalfosMovement : Movement
             // Any collider counts as blocking, including the player or other enemies.
             if (Physics.Raycast(transform.position, new Vector3(1, 0, 0), out hit, .6f))
             {
-                opendirection[0] = true;
+                blocked_directions[0] = true;
             }
             RaycastHit hit1;
             if (Physics.Raycast(transform.position, new Vector3(-1, 0, 0), out hit1, .6f))
             {
-                opendirection[1] = true;
+                blocked_directions[1] = true;
             }
             RaycastHit hit2;
             if (Physics.Raycast(transform.position, transform.TransformDirection(new Vector3(0, 1, 0)), out hit2, .6f))
             {
-                opendirection[2] = true;
+                blocked_directions[2] = true;
             }
             RaycastHit hit3;
             if (Physics.Raycast(transform.position, transform.TransformDirection(new Vector3(0, -1, 0)), out hit3, .6f))
             {
-                opendirection[3] = true;
+                blocked_directions[3] = true;
             }
             int num = UnityEngine.Random.Range(0, 4);
             // If all four rays hit, no side is clear, so the first side drawn is taken.
-            while (opendirection[num] && opendirection.Contains(false))
+            while (blocked_directions[num] && blocked_directions.Contains(false))
             {
                 num = UnityEngine.Random.Range(0, 4);
             }
@@ -127,10 +125,10 @@ public class StalfosMovement : Movement
                 horizontal_input = 0;
             }
             // The flags are cleared so the next pick starts from fresh raycasts.
-            opendirection[0] = false;
-            opendirection[1] = false;
-            opendirection[2] = false;
-            opendirection[3] = false;
+            blocked_directions[0] = false;
+            blocked_directions[1] = false;
+            blocked_directions[2] = false;
+            blocked_directions[3] = false;
         }
         // A horizontal pick leaves vertical_input as it was, so it is zeroed here to keep movement
         // on one axis.
