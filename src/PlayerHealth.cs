@@ -81,7 +81,6 @@ public class PlayerHealth : Health
     {
         for(int i = 0; i < hearts.Length; i++)
         {
-            int tmp = currentHP % 2;
             if(i < currentHP/2)
             {
                 hearts[i].sprite = FullHeart;
@@ -90,7 +89,7 @@ public class PlayerHealth : Health
             {
                 hearts[i].sprite = EmptyHeart;
             }
-            if(tmp == 1)
+            if(currentHP % 2 == 1)
             {
                 // When currentHP is odd, hearts needs more than currentHP/2 entries.
                 hearts[currentHP/2].sprite = HalfHeart;
