@@ -22,10 +22,10 @@ public class RamIntoTarget : MonoBehaviour
 
     void Update()
     {
-        RamUp();
+        RamAtPlayer();
     }
 
-    void RamUp()
+    void RamAtPlayer()
     {
         // alreadyMoving stays true until a ram coroutine has fully returned, so rams never
         // overlap.

@@ -66,7 +66,7 @@ public class RoomTransition : MonoBehaviour
       DisplaySpeech.text = "";
       DisplaySpeech.enabled = false;
       revertSecretBlock();
-      StartCoroutine(justWaitBro());
+      StartCoroutine(OpenSecretDoorBriefly());
     }
     else if (other.gameObject.CompareTag("SpecialDoorBats"))
     {
@@ -107,7 +107,7 @@ public class RoomTransition : MonoBehaviour
     AudioSource.PlayClipAtPoint(openedDoorSound, Camera.main.transform.position);
   }
 
-  private IEnumerator justWaitBro()
+  private IEnumerator OpenSecretDoorBriefly()
   {
     // This waits at least one frame before the opened sprite is shown.
     yield return new WaitForSeconds(.001f);
