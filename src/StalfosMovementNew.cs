@@ -39,13 +39,14 @@ public class StalfosMovementNew : Movement
             // It turns with a 1 in 4 chance per step, or whenever its current way is blocked. If
             // all four directions are blocked, it stays where it is and looks again next step.
             if (UnityEngine.Random.Range(0, 4) == 0 || WallHit(directioncast[(int)current_direction])) {
+                bool all_blocked = directioncast.All(WallHit);
                 int num = UnityEngine.Random.Range(0, 4);
-                while(WallHit(directioncast[num]) && !directioncast.All(WallHit)) {
+                while(WallHit(directioncast[num]) && !all_blocked) {
                     num = UnityEngine.Random.Range(0, 4);
                 }
                 // Each step moves exactly one unit, and a new target is set only after the last
                 // one is reached.
-                buffered_pos = WallHit(directioncast[num]) ? transform.position : transform.position + directions_vec[num];
+                buffered_pos = all_blocked ? transform.position : transform.position + directions_vec[num];
                 current_direction = (Directions)num;
                 snapping = true;
             }
